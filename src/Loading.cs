@@ -37,8 +37,8 @@ public class Loading : MonoBehaviour
 		if (asyncaa != null)
 		{
 			x = Convert.ToInt32(asyncaa.progress * 100);
-			// The bar width is in 768-wide design units, so progress 0.5 gives w = 393.
-			w = (asyncaa.progress * 786);
+			// The bar width is in 768-wide design units, so progress 0.5 gives w = 384.
+			w = (asyncaa.progress * 768);
 		}
 
 		// Until the scene load starts, this shows the 1 to 5 steps set by StartLoad.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Vuforia;
-using P31;
 using UnityEngine.UI;
 using System;
 
@@ -105,7 +104,7 @@ public class Main : MonoBehaviour
 		
 		Settings.GetComponent <RectTransform>().position = MenuLogic.MostLeft_Setings;
 		Access_code.GetComponent <RectTransform>().position = MenuLogic.MostLeft_Access;		
-		PauseBG.GetComponent <RectTransform>().position = MenuLogic.MostLeft_Access;
+		PauseBG.GetComponent <RectTransform>().position = MenuLogic.PauseLeft;
 	}
 	void Update () 
 	{

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.IO;
 
 public class ScreenshotExporter : MonoBehaviour
 {
@@ -10,7 +11,24 @@ public class ScreenshotExporter : MonoBehaviour
 	
     public static IEnumerator Save(string screenshotFilename, string albumName, bool callback)
     {
-        yield return 0;
+        yield return new WaitForEndOfFrame();
+
+        Texture2D texture = new Texture2D(Screen.width, Screen.height);
+        texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+        texture.Apply();
+
+        string path = Application.persistentDataPath + "/" + albumName;
+        Directory.CreateDirectory(path);
+        path += "/" + screenshotFilename;
+        File.WriteAllBytes(path, texture.EncodeToPNG());
+        Destroy(texture);
+
+        IEnumerator saving = SaveExisting(path);
+        while (saving.MoveNext())
+            yield return saving.Current;
+
+        if (callback && ScreenshotFinishedSaving != null)
+            ScreenshotFinishedSaving();
     }
 	
 	/// <summary>

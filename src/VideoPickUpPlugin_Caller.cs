@@ -167,8 +167,11 @@ public class VideoPickUpPlugin_Caller : MonoBehaviour {
 		if(File_W.error != null) 
 		{
 			Debug.Log("error " + File_W.error + "  / " + File_W.text);
-			// An early exit here skips the cleanup below, leaving the blur and loading frames on
-			// and DoneUpload false.
+			// An unreadable file ends the upload as the end of this method does.
+			GameObject.Find("_GUI").GetComponent<_GUI>().HideAnimation_Helper();
+			LoadingFrames.SetActive(false);
+			GameObject.Find("Camera").GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized>().enabled = false;
+			DoneUpload = true;
 			yield break;
 		}
 		// The first request only fetches the upload address. Its response body becomes the URL of
@@ -235,8 +238,8 @@ public class VideoPickUpPlugin_Caller : MonoBehaviour {
 		
 		GameObject.Find("_GUI").GetComponent<_GUI>().ShowAnimation_Helper();
 		
-		// The bytes come from a file in streaming assets. path is only logged.
-		WWW File_W = new WWW("file://" + Application.streamingAssetsPath + "/511.jpg");
+		// The bytes come from the picked image at path.
+		WWW File_W = new WWW("file://" + path);
 		
 		while(!File_W.isDone)
 		{
