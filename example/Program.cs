@@ -2,6 +2,7 @@
 // Android handlers, then reads commands from standard input, one a line, and runs frames.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -9,6 +10,7 @@ using UnityEngine.UI;
 
 Scenes.Register();
 Host.Load("Loading");
+Dictionary<Text, string> texts = new Dictionary<Text, string>();
 string line;
 while (!Host.quit && (line = Console.ReadLine()) != null)
 {
@@ -19,7 +21,7 @@ while (!Host.quit && (line = Console.ReadLine()) != null)
 		{
 			case "frames":
 				for (int i = int.Parse(a[1]); i > 0 && !Host.quit; i--)
-					Host.Frame();
+					Frame();
 				break;
 			case "call":
 				// call OBJECT COMPONENT.METHOD [ARG]: the object's name may hold spaces.
@@ -38,16 +40,16 @@ while (!Host.quit && (line = Console.ReadLine()) != null)
 				break;
 			case "key":
 				Host.Key(Enum.Parse<KeyCode>(a[1]));
-				Host.Frame();
+				Frame();
 				break;
 			case "touch":
 				float[] f = a.Skip(1).Where((t, i) => i != 2).Select(t => float.Parse(t, CultureInfo.InvariantCulture)).Concat(new float[2]).ToArray();
 				Host.Touch(f[0], f[1], Enum.Parse<TouchPhase>(a[3]), f[2], f[3]);
-				Host.Frame();
+				Frame();
 				break;
 			case "click":
 				Host.Click(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture));
-				Host.Frame();
+				Frame();
 				break;
 			case "platform":
 				Application.platform = Enum.Parse<RuntimePlatform>(a[1]);
@@ -70,6 +72,15 @@ while (!Host.quit && (line = Console.ReadLine()) != null)
 	{
 		Console.WriteLine("? " + e.Message);
 	}
+}
+
+// Runs a frame; a text that changed on screen is printed, as the player would see it.
+void Frame()
+{
+	Host.Frame();
+	foreach (Text t in Host.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Text>()))
+		if (!texts.TryGetValue(t, out string old) || old != t.text)
+			Console.WriteLine(t.name + " reads \"" + (texts[t] = t.text) + "\"");
 }
 
 // Prints each active object: name, position, text, sprite or texture, clip, stroke, player state and

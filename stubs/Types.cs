@@ -160,7 +160,7 @@ namespace UnityEngine {
 		public static float time { get { return Host.frame / 60f; } }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 	public enum KeyCode { None, Escape }
 
 	public struct Touch {
@@ -176,7 +176,7 @@ namespace UnityEngine {
 		public static bool GetMouseButtonDown(int button) { return button == 0 && GUI.click.HasValue; }
 	}
 
-	public enum ScreenOrientation { Portrait, LandscapeLeft }
+	public enum ScreenOrientation { Portrait }
 
 	public static class Screen {
 		public static int width { get { return 768; } }
