@@ -98,34 +98,12 @@ public class Server : MonoBehaviour
 	
 	public IEnumerator LoadLogoImage(string url, bool save, string code)
 	{
-		return LoadImage(url, save, code + "/Logo.png", texture => _GUI.PoweredBy = texture);
+		return Load(url, save, code + "/Logo.png", w => _GUI.PoweredBy = w.texture);
 	}
 	
 	public IEnumerator LoadPauseImage(string url, bool save, string code)
 	{
-		return LoadImage(url, save, code + "/Pause.jpg", texture => _GUI.Pause_Screen = texture);
-	}
-	
-	IEnumerator LoadImage(string url, bool save, string file, System.Action<Texture2D> use)
-	{
-		WWW w = new WWW(url);
-		
-		while(!w.isDone)
-		{
-			yield return null;
-		}
-		
-		if(w.error != null)
-		{
-			Debug.Log("error " + w.error + " / " + url);
-			
-			yield break;
-		}
-		
-		use(w.texture);
-		
-		if(save)
-			File.WriteAllBytes(Application.persistentDataPath + "/" + file, w.bytes);
+		return Load(url, save, code + "/Pause.jpg", w => _GUI.Pause_Screen = w.texture);
 	}
 	
 	/// <summary>
@@ -134,6 +112,36 @@ public class Server : MonoBehaviour
 	/// </summary>
 	public IEnumerator StartLoadingPrefabFromServer(string url, string name, bool save)
 	{
+		return Load(url, save, PlayerPrefs.GetString("Current") + "/" + name, w =>
+		{
+			string ext = name.Split('.')[name.Split('.').Length - 1];
+			
+			if(ext == "unity3d")
+			{
+				AssetBundle bundle = w.assetBundle;
+				
+				Bundles.Add(bundle);
+				
+				GameObject model = Instantiate(bundle.mainAsset, Vector3.zero, Quaternion.identity) as GameObject;
+				
+				model.transform.SetParent(GameObject.Find("CloudRecoTarget").transform, false);
+				
+				model.tag = "ModelLoaded";
+			}
+			
+			if(ext == "mp3")
+				_Sound_Click_Helper.Add(w.audioClip);
+			
+			if(ext == "jpg" || ext == "png")
+				Images.Add(w.texture);
+		});
+	}
+	
+	/// <summary>
+	/// Hands the finished request to use and, with save, writes its bytes to persistentDataPath/file.
+	/// </summary>
+	IEnumerator Load(string url, bool save, string file, System.Action<WWW> use)
+	{
 		WWW w = new WWW(url);
 		
 		while(!w.isDone)
@@ -149,28 +157,9 @@ public class Server : MonoBehaviour
 		}
 		
 		if(save)
-			File.WriteAllBytes(Application.persistentDataPath + "/" + PlayerPrefs.GetString("Current") + "/" + name, w.bytes);
+			File.WriteAllBytes(Application.persistentDataPath + "/" + file, w.bytes);
 		
-		string ext = name.Split('.')[name.Split('.').Length - 1];
-		
-		if(ext == "unity3d")
-		{
-			AssetBundle bundle = w.assetBundle;
-			
-			Bundles.Add(bundle);
-			
-			GameObject model = Instantiate(bundle.mainAsset, Vector3.zero, Quaternion.identity) as GameObject;
-			
-			model.transform.SetParent(GameObject.Find("CloudRecoTarget").transform, false);
-			
-			model.tag = "ModelLoaded";
-		}
-		
-		if(ext == "mp3")
-			_Sound_Click_Helper.Add(w.audioClip);
-		
-		if(ext == "jpg" || ext == "png")
-			Images.Add(w.texture);
+		use(w);
 	}
 	
 	public void UnLoad()
