@@ -104,7 +104,7 @@ public static class Scenes
 
 		VideoPickUpPlugin_Caller caller = Make("VideoPickerEvent").AddComponent<VideoPickUpPlugin_Caller>();
 		caller.UploadVideo_Canvas = Make("Upload Video Canvas");
-		caller.MarkerParent = Make("Upload Markers", caller.UploadVideo_Canvas);
+		caller.MarkerParent = favorites.MarkerParent;
 		caller.MarkerPrefab = favorites.MarkerPrefab;
 		caller.UploadContentShow_Canvas = Make("Upload Content Canvas");
 		Make("Image_Marker", caller.UploadContentShow_Canvas).AddComponent<Image>();

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
@@ -75,20 +76,23 @@ public class UploadTests
 	}
 
 	[Fact]
-	public void Upload_canvas_opens_showing_its_markers_and_closes_removing_them()
+	public void Upload_canvas_opens_showing_the_loaded_favourites_and_closes_removing_them()
 	{
-		Game.Start();
-		Image[] markers = new Image[2];
-		for (int i = 0; i < 2; i++)
+		Web.Put("storage.example/markers-bucket/Markers/abc/abc_12.jpg", Game.Picture(3));
+		Web.Put("storage.example/markers-bucket/Markers/abc/abc_Video.jpg", Game.Picture(5));
+		Game.Start(beforeLaunch: () =>
 		{
-			GameObject marker = Object.Instantiate(Caller.MarkerPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-			marker.transform.SetParent(Caller.MarkerParent.transform, false);
-			markers[i] = marker.GetComponent<Image>();
-			markers[i].enabled = false;
-		}
+			Directory.CreateDirectory(Path.Combine(Game.Data, "7"));
+			File.WriteAllText(Path.Combine(Game.Data, "7", "FOV.txt"), "abc_12\nabc_Video\n");
+		});
+		Game.Get<_ToContent>("_GUI").GetAllFov();
+		Game.Frames(30);
+		Assert.Equal(2, Caller.MarkerParent.transform.childCount);
+		Image[] markers = { Caller.MarkerParent.transform.GetChild(0).GetComponent<Image>(), Caller.MarkerParent.transform.GetChild(1).GetComponent<Image>() };
 		Caller.OpenCanvas();
 		Assert.True(Game.Shown("Upload Video Canvas"));
 		Assert.True(markers[0].enabled && markers[1].enabled);
+		Assert.Equal(new[] { 3, 5 }, markers.Select(m => m.sprite.texture.width));
 		Assert.True(VideoPickUpPlugin_Caller.Done_Download_Marker);
 		Caller.CloseCanvas();
 		Game.Frames(1);
