@@ -80,17 +80,7 @@ public class ContentTests
 	[Fact]
 	public void Favourites_show_one_marker_a_line_of_each_FOV_file_with_its_image()
 	{
-		Web.Put("storage.example/markers-bucket/Markers/abc/abc_12.jpg", Game.Picture(3));
-		Web.Put("storage.example/markers-bucket/Markers/xyz/xyz_5.jpg", Game.Picture(3));
-		Game.Start(beforeLaunch: () =>
-		{
-			Directory.CreateDirectory(Path.Combine(Game.Data, "7"));
-			Directory.CreateDirectory(Path.Combine(Game.Data, "9"));
-			File.WriteAllText(Path.Combine(Game.Data, "7", "FOV.txt"), "abc_12\n");
-			File.WriteAllText(Path.Combine(Game.Data, "9", "FOV.txt"), "xyz_5\n");
-		});
-		Game.Get<_ToContent>("_GUI").GetAllFov();
-		Game.Frames(30);
+		Game.Favourites(("7", "abc_12", 3), ("9", "xyz_5", 3));
 		Transform list = Scenes.Find("Favorites List").transform;
 		Assert.Equal(2, list.childCount);
 		for (int i = 0; i < 2; i++)

@@ -77,6 +77,23 @@ static class Game
 		return log.ToString();
 	}
 
+	/// <summary>Serves each marker's image, lists it in its code's FOV.txt, then loads the favourites.</summary>
+	public static void Favourites(params (string code, string marker, int size)[] favourites)
+	{
+		foreach (var f in favourites)
+			Web.Put("storage.example/markers-bucket/Markers/" + f.marker.Split('_')[0] + "/" + f.marker + ".jpg", Picture(f.size));
+		Start(beforeLaunch: () =>
+		{
+			foreach (var f in favourites)
+			{
+				Directory.CreateDirectory(Path.Combine(Data, f.code));
+				File.AppendAllText(Path.Combine(Data, f.code, "FOV.txt"), f.marker + "\n");
+			}
+		});
+		Get<_ToContent>("_GUI").GetAllFov();
+		Frames(30);
+	}
+
 	public static byte[] Picture(int size)
 	{
 		return new Texture2D(size, size).EncodeToPNG();

@@ -78,15 +78,7 @@ public class UploadTests
 	[Fact]
 	public void Upload_canvas_opens_showing_the_loaded_favourites_and_closes_removing_them()
 	{
-		Web.Put("storage.example/markers-bucket/Markers/abc/abc_12.jpg", Game.Picture(3));
-		Web.Put("storage.example/markers-bucket/Markers/abc/abc_Video.jpg", Game.Picture(5));
-		Game.Start(beforeLaunch: () =>
-		{
-			Directory.CreateDirectory(Path.Combine(Game.Data, "7"));
-			File.WriteAllText(Path.Combine(Game.Data, "7", "FOV.txt"), "abc_12\nabc_Video\n");
-		});
-		Game.Get<_ToContent>("_GUI").GetAllFov();
-		Game.Frames(30);
+		Game.Favourites(("7", "abc_12", 3), ("7", "abc_Video", 5));
 		Assert.Equal(2, Caller.MarkerParent.transform.childCount);
 		Image[] markers = { Caller.MarkerParent.transform.GetChild(0).GetComponent<Image>(), Caller.MarkerParent.transform.GetChild(1).GetComponent<Image>() };
 		Caller.OpenCanvas();
