@@ -21,10 +21,10 @@ public class Loading : MonoBehaviour
 		// The splash layout is authored for portrait 768x1024 and scaled from there in OnGUI.
 		Screen.orientation = ScreenOrientation.Portrait;
 		
-		StartCoroutine(StartLoad());
-
 		x = 0;
 		w = 0;
+
+		StartCoroutine(StartLoad());
 	}
 	
 	void Update() 

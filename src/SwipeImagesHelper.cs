@@ -59,7 +59,7 @@ public class SwipeImagesHelper : MonoBehaviour {
 					}
 				}
 				
-				_obj.GetComponent<Renderer>().material.SetTexture(0,_tex[index]);
+				_obj.GetComponent<Renderer>().material.mainTexture = _tex[index];
 				
 				
 				break;

@@ -172,6 +172,7 @@ public class VideoPickUpPlugin_Caller : MonoBehaviour {
 			LoadingFrames.SetActive(false);
 			GameObject.Find("Camera").GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized>().enabled = false;
 			DoneUpload = true;
+			File_W.Dispose();
 			yield break;
 		}
 		// The first request only fetches the upload address. Its response body becomes the URL of
@@ -205,8 +206,7 @@ public class VideoPickUpPlugin_Caller : MonoBehaviour {
 			}
 			else
 			{
-				// Only an exact "Done" reply hides the helper animation. The cleanup below runs
-				// either way.
+				// An exact "Done" reply ends the upload here. The cleanup below runs either way.
 				if(w_2.text.Trim() == "Done")
 				{
 					GameObject.Find("_GUI").GetComponent<_GUI>().HideAnimation_Helper();
@@ -222,6 +222,8 @@ public class VideoPickUpPlugin_Caller : MonoBehaviour {
 		w.Dispose();
 		
 		File_W.Dispose();
+		
+		GameObject.Find("_GUI").GetComponent<_GUI>().HideAnimation_Helper();
 		
 		LoadingFrames.SetActive(false);
 		
@@ -249,6 +251,8 @@ public class VideoPickUpPlugin_Caller : MonoBehaviour {
 		if(File_W.error != null) 
 		{
 			Debug.Log("error " + File_W.error + "  / " + File_W.text);
+			GameObject.Find("_GUI").GetComponent<_GUI>().HideAnimation_Helper();
+			File_W.Dispose();
 			yield break;
 		}
 		WWW w = new WWW("https://uploadimages.media-host.example");
@@ -267,7 +271,9 @@ public class VideoPickUpPlugin_Caller : MonoBehaviour {
 			WWWForm form = new WWWForm();
 			form.AddBinaryData("uploaded_files", File_W.bytes, Name_Video_To_Replace.Split ('_')[0].Trim(), "image/jpg");
 			form.AddField ("Type", Name_Video_To_Replace.Split ('_')[1].Trim());
+			WWW first = w;
 			w = new WWW(w.text, form);
+			first.Dispose();
 			while(!w.isDone)
 			{
 				yield return null;
@@ -281,6 +287,7 @@ public class VideoPickUpPlugin_Caller : MonoBehaviour {
 				if(w.text.Trim() == "Done")
 				{
 					GameObject.Find("_GUI").GetComponent<_GUI>().HideAnimation_Helper();
+					StartCoroutine(ChangeType("Image"));
 				}
 				
 				Debug.Log(w.text);
@@ -291,8 +298,7 @@ public class VideoPickUpPlugin_Caller : MonoBehaviour {
 		
 		File_W.Dispose();
 		
-		// Runs after the upload whatever its result.
-		StartCoroutine(ChangeType("Image"));
+		GameObject.Find("_GUI").GetComponent<_GUI>().HideAnimation_Helper();
 	}
 	
 	public IEnumerator ChangeType(string TYPE)

@@ -467,7 +467,9 @@ public class _ToContent : MonoBehaviour
 			
 			GameObject f = Instantiate(GameObject.Find("FavoritesHelper").GetComponent<FavoritesHelper>().MarkerPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 			
-			f.GetComponent<Image>().sprite = Sprite.Create(w.texture,new Rect(0f,0f,w.texture.width,w.texture.height),new Vector2(0.5f,0.5f));
+			tex = w.texture;
+			
+			f.GetComponent<Image>().sprite = Sprite.Create(tex,new Rect(0f,0f,tex.width,tex.height),new Vector2(0.5f,0.5f));
 			
 			f.transform.SetParent(GameObject.Find("FavoritesHelper").GetComponent<FavoritesHelper>().MarkerParent.transform, false);
 			

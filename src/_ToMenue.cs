@@ -71,11 +71,16 @@ public class _ToMenue : MonoBehaviour
 		
 		if(_StateMenue == StateMenue.Right){
 
-			// There is no clamp here: -290 is not a multiple of 40, so sliding back from 0 stops
-			// at -320.
+			// An overshoot snaps to MostLeft, as the Left state snaps to MostRight.
 			if(pos > MostLeft){
 				
 				pos -= Speed;
+				
+				if(pos < MostLeft){
+					
+					pos = MostLeft;
+					
+				}
 				
 			}else{
 				

@@ -80,7 +80,6 @@ namespace UnityEngine {
 	public class Material : Object {
 		public Texture mainTexture;
 		public Shader shader = Shader.Find("Standard");
-		public void SetTexture(int nameID, Texture value) { mainTexture = value; }
 	}
 
 	public class Renderer : Behaviour {

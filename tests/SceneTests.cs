@@ -21,7 +21,7 @@ public class SceneTests
 			if (GUI.drawn.Count > 0)
 				bar = GUI.drawn[0].Key.width;
 		}
-		Assert.Equal(new[] { "0%", "2%", "3%", "4%", "5%" }, steps);
+		Assert.Equal(new[] { "1%", "2%", "3%", "4%", "5%" }, steps);
 		Assert.Equal(768, bar);
 		Assert.True(Game.Shown("Menu View"));
 

@@ -50,6 +50,8 @@ public class UploadTests
 		Assert.False(Game.Shown("Loading Animation"));
 		Assert.False(Blurred);
 		Assert.True(VideoPickUpPlugin_Caller.DoneUpload);
+		Scenes.Find("VideoPickerEvent").SendMessage("GetUploadFileName_Images", "/no/such/picture.jpg");
+		Assert.False(Game.Shown("Loading Animation"));
 
 		Application.platform = RuntimePlatform.OSXEditor;
 		Caller.OpenVideoPicker();
@@ -73,6 +75,26 @@ public class UploadTests
 		Game.Frames(3);
 		Assert.Equal(File.ReadAllText(picked), File.ReadAllText(Path.Combine(Web.Data, "uploads", "Video", "abc")));
 		Assert.EndsWith("abc Image\n", File.ReadAllText(Path.Combine(Web.Data, "uploads", "types.txt")));
+	}
+
+	[Fact]
+	public void Uploads_the_host_refuses_end_their_loading_and_leave_the_type_unchanged()
+	{
+		// A file where the Type's folder goes makes the upload host fail.
+		Web.Put("uploads/Broken", new byte[1]);
+		Game.Start();
+		Caller.Name_Video_To_Replace = "bad_Broken";
+		string picked = Path.Combine(Game.Data, "picked.jpg");
+		File.WriteAllText(picked, "image");
+		Scenes.Find("VideoPickerEvent").SendMessage("GetUploadFileName", picked);
+		Game.Frames(3);
+		Assert.False(Game.Shown("Loading Animation"));
+		Assert.True(VideoPickUpPlugin_Caller.DoneUpload);
+		Scenes.Find("VideoPickerEvent").SendMessage("GetUploadFileName_Images", picked);
+		Game.Frames(3);
+		Assert.False(Game.Shown("Loading Animation"));
+		string types = Path.Combine(Web.Data, "uploads", "types.txt");
+		Assert.DoesNotContain("bad Image", File.Exists(types) ? File.ReadAllText(types) : "");
 	}
 
 	[Fact]
