@@ -105,7 +105,7 @@ public class _ToContent : MonoBehaviour
 			GameObject.Find("Server").GetComponent<Server>().UnLoad();
 
 
-			Server._c = new Color(255/255f , 255/255f , 255/255f);
+			Server._c = Color.white;
 			
 			PlayerPrefs.SetString("Color","1,1,1");
 			
@@ -181,11 +181,11 @@ public class _ToContent : MonoBehaviour
 			
 			for (int i = 0 ; i < (di.GetFiles().Length) ; i++){	
 				
-				string g = di.GetFiles()[i].Name;
+				string fileName = di.GetFiles()[i].Name;
 				
 				// The extension is the text after the last dot, compared case-sensitively;
 				// "a.b.mp3" gives "mp3". A name with no dot is the whole name.
-				if(g.Split('.')[g.Split('.').Length - 1] == "unity3d" || g.Split('.')[g.Split('.').Length - 1] == "mp3"){
+				if(fileName.Split('.')[fileName.Split('.').Length - 1] == "unity3d" || fileName.Split('.')[fileName.Split('.').Length - 1] == "mp3"){
 					
 					yield return StartCoroutine(GameObject.Find("Server").GetComponent<Server>().StartLoadingPrefabFromServer("file:" + Application.persistentDataPath + "/" + PlayerPrefs.GetString("Current") + "/" + di.GetFiles()[i].Name , di.GetFiles()[i].Name , false));
 					
@@ -195,7 +195,7 @@ public class _ToContent : MonoBehaviour
 				
 				Debug.Log("2** "+_GUI._State);
 				
-				if(g.Split('.')[g.Split('.').Length - 1] == "txt"){
+				if(fileName.Split('.')[fileName.Split('.').Length - 1] == "txt"){
 					
 					yield return StartCoroutine(GameObject.Find("Server").GetComponent<Server>().StartLoadingPrefabFromServer("file:" + Application.persistentDataPath + "/" + PlayerPrefs.GetString("Current") + "/" + di.GetFiles()[i].Name , di.GetFiles()[i].Name , false));
 				}
@@ -281,30 +281,30 @@ public class _ToContent : MonoBehaviour
 			
 			PlayerPrefs.SetString("Color","1,1,1");
 			
-			Server._c = new Color(255/255f , 255/255f , 255/255f);
+			Server._c = Color.white;
 			
 		}else{
 			
 			// The colour is stored as "r,g,b" floats in 0 to 1, for example "1,1,1" for white. A
 			// field that fails to parse becomes 0, and fewer than three fields throws.
-			string[] ttt = PlayerPrefs.GetString("Color").Split(',');
+			string[] rgb = PlayerPrefs.GetString("Color").Split(',');
 			
-			float tttt;
+			float r;
 			
-			float.TryParse(ttt[0],out tttt);
+			float.TryParse(rgb[0],out r);
 			
-			float t1;
+			float g;
 			
-			float.TryParse(ttt[1],out t1);
+			float.TryParse(rgb[1],out g);
 			
-			float t2;
+			float b;
 			
-			float.TryParse(ttt[2],out t2);
+			float.TryParse(rgb[2],out b);
 			
 			Server._c = new Color (
-				tttt,
-				t1,
-				t2
+				r,
+				g,
+				b
 				
 			);
 			
@@ -379,11 +379,11 @@ public class _ToContent : MonoBehaviour
 					// duplicate entries.
 					using (StreamReader sr = File.OpenText(Application.persistentDataPath + "/"+d.GetDirectories()[i].Name+"/" + folder.GetFiles()[y].Name)){
 						
-						string s = string.Empty;
+						string line = string.Empty;
 						
-						while ((s = sr.ReadLine()) != null) {
+						while ((line = sr.ReadLine()) != null) {
 							
-							FovList.Add(new FovHelper(s, Application.persistentDataPath + "/"+d.GetDirectories()[i].Name+"/" + folder.GetFiles()[y].Name));
+							FovList.Add(new FovHelper(line, Application.persistentDataPath + "/"+d.GetDirectories()[i].Name+"/" + folder.GetFiles()[y].Name));
 							
 						}
 						
