@@ -143,7 +143,7 @@ public class _Helper : MonoBehaviour
 	/// Slot 0 is always "Default" (set in _ToContent.Start), so the loop runs from 0 to Count
 	/// inclusive, and a stored code always matches before a download is tried.
 	/// </summary>
-	public IEnumerator CheckIfTheCodeIsAlreadyThere(string ar){
+	public IEnumerator CheckIfTheCodeIsAlreadyThere(string code){
 		
 		bool HadBeenFoundOnThePhone = false;
 		
@@ -151,11 +151,11 @@ public class _Helper : MonoBehaviour
 		
 		for (int i = 0 ; i <= Count ; i++){
 			
-			if(ar == PlayerPrefs.GetString("Code" + i)){
+			if(code == PlayerPrefs.GetString("Code" + i)){
 				
-				Debug.Log("Local Download start "+ar);
+				Debug.Log("Local Download start "+code);
 				
-				PlayerPrefs.SetString("Current", ar);
+				PlayerPrefs.SetString("Current", code);
 				
 				HadBeenFoundOnThePhone = true;
 				
@@ -167,7 +167,7 @@ public class _Helper : MonoBehaviour
 				
 				GameObject.Find("Server").GetComponent<Server>().UnLoad();
 				
-				// Holds the same value as ar, because the codes were just compared as equal.
+				// Holds the same value as code, because the codes were just compared as equal.
 				PlayerPrefs.SetString("Current",PlayerPrefs.GetString("Code"+i));
 				
 				Server.All_precentage = 0;
@@ -197,7 +197,7 @@ public class _Helper : MonoBehaviour
         // from the server.
         if(HadBeenFoundOnThePhone == false){
 			
-		Debug.Log("server Download start "+ar);
+		Debug.Log("server Download start "+code);
 			
 		foreach (GameObject g in GameObject.FindGameObjectsWithTag("ModelLoaded")){
 				
@@ -216,7 +216,7 @@ public class _Helper : MonoBehaviour
 		_GUI.DownloadType = "Downloading";
 				
 
-		StartCoroutine(GameObject.Find("Server").GetComponent<Server>().GetThemWait(ar));
+		StartCoroutine(GameObject.Find("Server").GetComponent<Server>().GetThemWait(code));
 		
 		
 		}
