@@ -11,18 +11,18 @@ public class Loading : MonoBehaviour
 	public Texture2D loading;
 	public Texture2D BridelioLogo;
 
-	private int x;
-	private float w;
+	private int percent;
+	private float barWidth;
 	
-	private AsyncOperation asyncaa;
+	private AsyncOperation asyncLoad;
 	
 	void Start()
 	{
 		// The splash layout is authored for portrait 768x1024 and scaled from there in OnGUI.
 		Screen.orientation = ScreenOrientation.Portrait;
 		
-		x = 0;
-		w = 0;
+		percent = 0;
+		barWidth = 0;
 
 		StartCoroutine(StartLoad());
 	}
@@ -34,25 +34,23 @@ public class Loading : MonoBehaviour
 			Application.Quit();
 		}
 
-		if (asyncaa != null)
+		if (asyncLoad != null)
 		{
-			x = Convert.ToInt32(asyncaa.progress * 100);
-			// The bar width is in 768-wide design units, so progress 0.5 gives w = 384.
-			w = (asyncaa.progress * 768);
+			percent = Convert.ToInt32(asyncLoad.progress * 100);
+			// The bar width is in 768-wide design units, so progress 0.5 gives barWidth = 384.
+			barWidth = (asyncLoad.progress * 768);
 		}
 
 		// Until the scene load starts, this shows the 1 to 5 steps set by StartLoad.
-		Progress.text = "" + x + "%";
+		Progress.text = "" + percent + "%";
 	}
 	
 	void OnGUI()
 	{
-		float GraphWidthSc = 1;
-		float GraphHeightSc = 1;
-		GraphWidthSc = Screen.width / 768f;
-		GraphHeightSc = Screen.height / 1024f;
+		float GraphWidthSc = Screen.width / 768f;
+		float GraphHeightSc = Screen.height / 1024f;
 
-		GUI.DrawTexture(new Rect(0, 610f * GraphHeightSc, w * GraphWidthSc, 50f * GraphHeightSc), loading);
+		GUI.DrawTexture(new Rect(0, 610f * GraphHeightSc, barWidth * GraphWidthSc, 50f * GraphHeightSc), loading);
 	}
 	
 	/// <summary>
@@ -60,22 +58,22 @@ public class Loading : MonoBehaviour
 	/// </summary>
 	IEnumerator StartLoad( )
 	{
-		x = 1;
+		percent = 1;
 		yield return new WaitForSeconds(1.5f);
 
-		x = 2;
+		percent = 2;
 		yield return new WaitForSeconds(0.1f);
 		
-		x = 3;
+		percent = 3;
 		yield return new WaitForSeconds(0.1f);
 		
-		x = 4;
+		percent = 4;
 		yield return new WaitForSeconds(0.1f);
 
-		x = 5;
+		percent = 5;
 		yield return new WaitForSeconds(1.5f);
 
-		asyncaa = Application.LoadLevelAsync("Scan");
-		yield return asyncaa;
+		asyncLoad = Application.LoadLevelAsync("Scan");
+		yield return asyncLoad;
 	}
 }
