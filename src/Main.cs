@@ -127,9 +127,7 @@ public class Main : MonoBehaviour
 			if (Server.Images.Count > 0)
 			{
 				// Every object tagged "Plane" gets the same picture at once.
-				GameObject[] temp = GameObject.FindGameObjectsWithTag("Plane");
-				
-				foreach (GameObject g in temp)
+				foreach (GameObject g in GameObject.FindGameObjectsWithTag("Plane"))
 				{
 					g.GetComponent<Renderer>().material.mainTexture = Server.Images[index];
 				}

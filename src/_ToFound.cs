@@ -55,7 +55,7 @@ public class _ToFound : MonoBehaviour {
 			
 			foreach (GameObject g in GameObject.FindGameObjectsWithTag("Plane")){
 				
-				g.GetComponent<Renderer>().material.mainTexture = Server.Images[index] as Texture;
+				g.GetComponent<Renderer>().material.mainTexture = Server.Images[index];
 				
 			}
 								

@@ -51,17 +51,16 @@ public class _ToMenue : MonoBehaviour
 				
 				pos += Speed;
 				
-				// An overshoot snaps to 0, which is MostRight here; from -290 it reaches 0 in 8
-				// frames.
+				// An overshoot snaps to MostRight; from -290 it reaches 0 in 8 frames.
 				if(pos > MostRight){
 					
-					pos = 0;
+					pos = MostRight;
 					
 				}
 				
 			}else{
 
-				pos = 0;
+				pos = MostRight;
 				
 				_StateMenue = StateMenue.Idle_Right;
 				
