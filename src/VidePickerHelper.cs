@@ -34,11 +34,11 @@ public class VidePickerHelper : MonoBehaviour {
 		
 		// Uses Android Java classes, so this must run only on Android.
 		AndroidJavaClass jc = new AndroidJavaClass("android.os.Environment");
-		string path = jc.CallStatic<string>("getExternalStorageState");
-		string state = jc.GetStatic<string>("MEDIA_REMOVED");
+		string state = jc.CallStatic<string>("getExternalStorageState");
+		string removed = jc.GetStatic<string>("MEDIA_REMOVED");
 		
 		// Without external storage, the image goes to a fixed DCIM path instead.
-		if (path.Equals(state)) {
+		if (state.Equals(removed)) {
 			
 			Galleypath = "mnt/emmc/DCIM/";
 		}else

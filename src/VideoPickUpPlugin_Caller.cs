@@ -33,16 +33,16 @@ public class VideoPickUpPlugin_Caller : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// s must contain '_': the part before it is the upload file name and the part after it is the
-	/// Type. Without '_', the uploads throw on Split index 1.
+	/// markerName must contain '_': the part before it is the upload file name and the part after
+	/// it is the Type. Without '_', the uploads throw on Split index 1.
 	/// </summary>
-	public void OpenVideoPicker(string s)
+	public void OpenVideoPicker(string markerName)
 	{
-		Name_Video_To_Replace = s;
+		Name_Video_To_Replace = markerName;
 		Name_Video_To_Replace = Name_Video_To_Replace.Trim();
 		UploadContentShow_Canvas.SetActive(true);
 		// Copies the chosen marker's sprite into Image_Marker, which Share later encodes.
-		GameObject.Find("Image_Marker").GetComponent<Image>().sprite = GameObject.Find(s).GetComponent<Image>().sprite;
+		GameObject.Find("Image_Marker").GetComponent<Image>().sprite = GameObject.Find(markerName).GetComponent<Image>().sprite;
 		
 		UploadVideo_Canvas.SetActive(false);
 	}
@@ -77,16 +77,16 @@ public class VideoPickUpPlugin_Caller : MonoBehaviour {
 		}
 	}
 	
-	public void GetUploadFileName(string s)
+	public void GetUploadFileName(string path)
 	{
 		
-		StartCoroutine(UploadVideo(s));
+		StartCoroutine(UploadVideo(path));
 	}
 	
-	public void GetUploadFileName_Images(string s)
+	public void GetUploadFileName_Images(string path)
 	{
-		Debug.Log("gggggg " + s);
-		StartCoroutine(UploadImages(s));
+		Debug.Log("gggggg " + path);
+		StartCoroutine(UploadImages(path));
 	}
 	
 	public void OpenCanvas()
