@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class CloudVideo : MonoBehaviour {
 
-	MediaPlayerCtrl _obj;
+	MediaPlayerCtrl _player;
 	
 	// Use this for initialization
 	void Start () {
-		_obj = GetComponent<MediaPlayerCtrl>();	
+		_player = GetComponent<MediaPlayerCtrl>();	
 	}
 	
 	// Update is called once per frame
@@ -15,7 +15,7 @@ public class CloudVideo : MonoBehaviour {
 		// Pauses on every frame that the mesh renderer is disabled.
 		if (!gameObject.GetComponent<MeshRenderer> ().enabled) 
 		{
-			_obj.Pause();
+			_player.Pause();
 		}
 
 		if (Input.touches.Length > 0) 
@@ -35,12 +35,12 @@ public class CloudVideo : MonoBehaviour {
 					{
 						// A tap only toggles between PLAYING and PAUSED. Taps in any other state
 						// are ignored.
-						if(_obj.m_CurrentState == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING)
+						if(_player.m_CurrentState == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING)
 						{
-							_obj.Pause();
-						}else if(_obj.m_CurrentState == MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED)
+							_player.Pause();
+						}else if(_player.m_CurrentState == MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED)
 						{
-							_obj.Play();
+							_player.Play();
 						}	
 					}
 				}
